@@ -141,7 +141,7 @@ namespace UnityEngine {
 
     /// <summary>
     /// What the engine does around the scripts: it loads the scenes that the host hands in, runs
-    /// each frame (Start, Update, Invokes, coroutines, then a requested load) and calls the
+    /// each frame (coroutines, Start, Update, Invokes, then a requested load) and calls the
     /// scripts' message methods by name, as Unity does.
     /// </summary>
     public static class PlayerLoop {
@@ -191,6 +191,11 @@ namespace UnityEngine {
         public static bool Frame(float seconds, Action events = null) {
             Time.deltaTime = seconds * Time.timeScale;
             time += Time.deltaTime;
+            // Coroutines resume first, so that one which yields null waits for the next frame.
+            foreach (var routine in routines.Where(r => r.due <= time).ToArray()) {
+                routines.Remove(routine);
+                if (routine.owner.gameObject.activeInHierarchy) Resume(routine.owner, routine.routine);
+            }
             MonoBehaviour[] behaviours = objects.SelectMany(o => o.components.OfType<MonoBehaviour>()).ToArray();
             foreach (MonoBehaviour behaviour in behaviours.Where(b => !b.started && Running(b))) {
                 behaviour.started = true;
@@ -201,10 +206,6 @@ namespace UnityEngine {
             foreach (var call in invokes.Where(i => i.due <= time).ToArray()) {
                 invokes.Remove(call);
                 if (!call.owner.gameObject.destroyed) Send(call.owner, call.method);
-            }
-            foreach (var routine in routines.Where(r => r.due <= time).ToArray()) {
-                routines.Remove(routine);
-                if (routine.owner.gameObject.activeInHierarchy) Resume(routine.owner, routine.routine);
             }
             Input.Clear();
             if (next < 0) return false;
