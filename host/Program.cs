@@ -37,9 +37,10 @@ public static class Host {
                 events = button?.onClick ?? throw new Exception("no button to press: " + arg);
                 break;
             case "key":
-                Input.keyDown = Enum.Parse<KeyCode>(arg);
+                KeyCode key = Enum.Parse<KeyCode>(arg);
+                Input.keyDown = key;
                 PlayerLoop.Frame(frame);
-                Input.keyUp = Enum.Parse<KeyCode>(arg);
+                Input.keyUp = key;
                 break;
             case "click":
             case "drag":
