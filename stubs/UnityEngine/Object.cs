@@ -14,16 +14,14 @@ namespace UnityEngine {
 
         public static implicit operator bool(Object obj) => obj is not null && !obj.destroyed;
 
-        public static GameObject Instantiate(GameObject original) {
-            GameObject copy = original.Copy(null);
-            PlayerLoop.Wake(copy);
-            return copy;
-        }
+        public static GameObject Instantiate(GameObject original) => Instantiate(original, original.transform.position, original.transform.rotation);
 
+        /// <summary>The copy is placed before its behaviours wake, as in Unity.</summary>
         public static GameObject Instantiate(GameObject original, Vector3 position, Quaternion rotation) {
-            GameObject copy = Instantiate(original);
+            GameObject copy = original.Copy(null);
             copy.transform.position = position;
             copy.transform.rotation = rotation;
+            PlayerLoop.Wake(copy);
             return copy;
         }
 
@@ -83,6 +81,7 @@ namespace UnityEngine {
             foreach (Component component in components.Skip(1)) {
                 Component clone = component.Clone();
                 clone.gameObject = copy;
+                if (clone is MonoBehaviour behaviour) behaviour.awake = behaviour.started = false;
                 copy.components.Add(clone);
             }
             foreach (Transform child in transform.children.ToArray()) child.gameObject.Copy(copy.transform);
