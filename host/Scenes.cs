@@ -35,13 +35,13 @@ public static class Scenes {
         foreach (int level in Enumerable.Range(1, 20))
             Button("Level " + level, menu.lvlunlock, () => menu.levelselection(level)).GetComponent<Button>().interactable = false;
 
-        // Five cars on the turntable, car 0 free.
-        menu.price = new[] { 0, 1000, 2000, 5000, 10000 };
-        menu.cars = new GameObject[5];
-        menu.carDetails = new GameObject[5];
-        menu.carDetails2 = new GameObject[5];
-        menu.carPrice = new GameObject[5];
-        for (int i = 0; i < 5; i++) {
+        // Seven cars on the turntable, car 0 free.
+        menu.price = new[] { 0, 1000, 2000, 5000, 10000, 20000, 50000 };
+        menu.cars = new GameObject[7];
+        menu.carDetails = new GameObject[7];
+        menu.carDetails2 = new GameObject[7];
+        menu.carPrice = new GameObject[7];
+        for (int i = 0; i < 7; i++) {
             menu.cars[i] = Make("car" + i, null, false);
             menu.cars[i].transform.position = new Vector3(3.5f, 0, 0);
             menu.cars[i].AddComponent<CarRotation>().clockWise = i % 2 == 0;
@@ -90,8 +90,9 @@ public static class Scenes {
             Make("position " + i, game.postions, true, new Vector3(i * 20, 0, 0)).transform.rotation = Quaternion.Euler(0, i * 10, 0);
         }
 
+        Make("wall", null, true, new Vector3(0, 0, 40)).AddComponent<Collider>(); // invisible, no renderer
         game.cars = Make("cars", null);
-        for (int i = 0; i < 5; i++) {
+        for (int i = 0; i < 7; i++) {
             GameObject car = Make("car" + i, game.cars, false);
             car.tag = "Player";
             car.AddComponent<Rigidbody>();

@@ -40,7 +40,7 @@ public class GE_Elementals_Demo : MonoBehaviour {
 
     /// <summary>
     /// Selection starts only if some list has prefabs. Otherwise both indices stay -1, and the
-    /// arrow keys in Update are ignored.
+    /// input in Update is ignored.
     /// </summary>
     void Start()
     {
@@ -54,6 +54,10 @@ public class GE_Elementals_Demo : MonoBehaviour {
 
     void Update()
     {
+        // === LockSystem ===
+        if (m_CurrentCategoryIndex == -1 || m_CurrentParticleIndex == -1)
+            return;
+
         // ==== Input Touchsreen ====
         if (Input.touchCount == 1)
         {
@@ -96,10 +100,6 @@ public class GE_Elementals_Demo : MonoBehaviour {
                 }
             }
         }
-
-        // === LockSystem ===
-        if (m_CurrentCategoryIndex == -1 || m_CurrentParticleIndex == -1)
-            return;
 
         if (Input.GetKeyUp(KeyCode.UpArrow))
         {
@@ -247,6 +247,16 @@ public class GE_Elementals_Demo : MonoBehaviour {
         else if (m_CurrentParticleIndex < 0)
         {
             m_CurrentParticleIndex = m_CurrentCategory.Length - 1;
+        }
+        // An empty category shows no effect.
+        if (m_CurrentCategory.Length == 0)
+        {
+            m_Particle.text = "(0/0)";
+            if (m_CurrentParticle != null)
+            {
+                Destroy(m_CurrentParticle);
+            }
+            return;
         }
         m_ParticleName = m_CurrentCategory[m_CurrentParticleIndex].name;
         // The label is 1-based: index 2 in a list of 5 shows "(3/5) name".

@@ -231,8 +231,7 @@ public class MainMenu : MonoBehaviour {
             }
             cars[index].gameObject.SetActive(false);
 
-            // Expects at least five entries in cars, carDetails, carDetails2 and carPrice.
-            for (int i = 0; i < 5; i++) {
+            for (int i = 0; i < cars.Length; i++) {
                 cars[i].gameObject.SetActive(false);
                 carDetails[i].SetActive(false);
                 carDetails2[i].SetActive(false);
@@ -274,7 +273,7 @@ public class MainMenu : MonoBehaviour {
             carDetails2[index].SetActive(false);
             carPrice[index].SetActive(false);
 
-            for (int i = 0; i < 5; i++) {
+            for (int i = 0; i < cars.Length; i++) {
                 cars[i].gameObject.SetActive(false);
                 carDetails[i].SetActive(false);
                 carDetails2[i].SetActive(false);

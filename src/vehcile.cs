@@ -65,7 +65,10 @@ public class vehcile : MonoBehaviour
         
         if (GetComponent<RCCCarControllerV2>().speed > 0)
         {
-            StartCoroutine(blink(obj.gameObject, obj.gameObject.GetComponent<MeshRenderer>().material));
+            // Only an obstacle with a renderer that is not already showing collideMaterial starts to blink.
+            MeshRenderer meshRenderer = obj.gameObject.GetComponent<MeshRenderer>();
+            if (meshRenderer && meshRenderer.material != collideMaterial)
+                StartCoroutine(blink(obj.gameObject, meshRenderer.material));
             gamemanager.instance._levelfail();
             foreach(ContactPoint contact in obj.contacts)
             {

@@ -33,6 +33,14 @@ public class DemoTests {
         Play.Run("key DownArrow", "key LeftArrow");
         Assert.Equal("FIRE", Category);
         Assert.Equal("(3/3) fire 3", Effect);
+        // An empty category shows no effect, and the next one shows again.
+        Play.Get<GE_Elementals_Demo>("GE_Elementals_Demo").m_PrefabListWater = new GameObject[0];
+        Play.Run("key DownArrow");
+        Assert.Equal("WATER", Category);
+        Assert.Equal("(0/0)", Effect);
+        Assert.Empty(Shown);
+        Play.Run("key DownArrow");
+        Assert.Equal("(1/3) wind 1", Effect);
     }
 
     [Fact]

@@ -86,6 +86,10 @@ public class LevelTests {
         Assert.Equal(1, Play.Printed("from the ad networks"));
         Assert.Equal(fill, Fill);
         Assert.False(Car.GetComponent<Rigidbody>().isKinematic);
+        // A wall without a renderer fails the level too.
+        Level(1);
+        Play.Run("drive 5", "hit wall");
+        Assert.True(Play.Shown("levelfail"));
     }
 
     [Fact]

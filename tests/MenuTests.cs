@@ -76,13 +76,15 @@ public class MenuTests {
         Play.Start("car3=1");
         Play.Run("press play", "press next", "press next", "press next");
         Assert.True(Play.Shown("playingarage") && !Play.Shown("buy"));
-        Play.Run("press next");
+        Play.Run("press next", "press next", "press next");
         Assert.False(Play.Shown("next"));
         Assert.Throws<Exception>(() => Play.Run("press next"));
-        Assert.True(Play.Shown("car4") && Play.Shown("details4") && Play.Shown("details2 4") && Play.Shown("price4"));
+        Assert.True(Play.Shown("car6") && Play.Shown("details6") && Play.Shown("details2 6") && Play.Shown("price6"));
         Assert.True(Play.Shown("buy") && !Play.Shown("playingarage"));
-        Assert.Single(Enumerable.Range(0, 5), i => Play.Shown("car" + i) || Play.Shown("price" + i));
-        Play.Run("press prev", "press prev", "press prev", "press prev");
+        Assert.Single(Enumerable.Range(0, 7), i => Play.Shown("car" + i) || Play.Shown("price" + i));
+        Play.Run("press prev");
+        Assert.Single(Enumerable.Range(0, 7), i => Play.Shown("car" + i) || Play.Shown("price" + i));
+        Play.Run("press prev", "press prev", "press prev", "press prev", "press prev");
         Assert.True(Play.Shown("car0") && !Play.Shown("car1") && !Play.Shown("prev") && Play.Shown("next"));
     }
 
