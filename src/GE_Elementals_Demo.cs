@@ -266,6 +266,6 @@ public class GE_Elementals_Demo : MonoBehaviour {
         {
             Destroy(m_CurrentParticle);
         }
-        m_CurrentParticle = Instantiate(m_CurrentCategory[m_CurrentParticleIndex]) as GameObject;
+        m_CurrentParticle = Instantiate(m_CurrentCategory[m_CurrentParticleIndex]);
     }
 }
