@@ -67,7 +67,7 @@ public class gamemanager : MonoBehaviour
         {
             // The bar fills at 0.25 per second, so 4 seconds from empty. It stops while the fail
             // panel is showing.
-            parkpic.transform.GetChild(0).GetComponent<Image>().fillAmount = parkpic.transform.GetChild(0).GetComponent<Image>().fillAmount + Time.deltaTime * 0.25f;
+            parkpic.transform.GetChild(0).GetComponent<Image>().fillAmount += Time.deltaTime * 0.25f;
             if (parkpic.transform.GetChild(0).GetComponent<Image>().fillAmount >= 1f)
             {
                 // Physics is frozen first. Hiding parkpic keeps this block from running again.
