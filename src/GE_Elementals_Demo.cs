@@ -58,7 +58,7 @@ public class GE_Elementals_Demo : MonoBehaviour {
         if (m_CurrentCategoryIndex == -1 || m_CurrentParticleIndex == -1)
             return;
 
-        // ==== Input Touchsreen ====
+        // ==== Input Touchscreen ====
         if (Input.touchCount == 1)
         {
             Touch tc = Input.GetTouch(0);
