@@ -248,24 +248,20 @@ public class GE_Elementals_Demo : MonoBehaviour {
         {
             m_CurrentParticleIndex = m_CurrentCategory.Length - 1;
         }
+        if (m_CurrentParticle != null)
+        {
+            Destroy(m_CurrentParticle);
+        }
         // An empty category shows no effect.
         if (m_CurrentCategory.Length == 0)
         {
             m_Particle.text = "(0/0)";
-            if (m_CurrentParticle != null)
-            {
-                Destroy(m_CurrentParticle);
-            }
             return;
         }
         m_ParticleName = m_CurrentCategory[m_CurrentParticleIndex].name;
         // The label is 1-based: index 2 in a list of 5 shows "(3/5) name".
         m_Particle.text = "(" + (m_CurrentParticleIndex + 1) + "/" + m_CurrentCategory.Length + ") " + m_ParticleName;
 
-        if (m_CurrentParticle != null)
-        {
-            Destroy(m_CurrentParticle);
-        }
         m_CurrentParticle = Instantiate(m_CurrentCategory[m_CurrentParticleIndex]);
     }
 }
